@@ -13,7 +13,6 @@ using Microsoft.Extensions.Logging;
 using NPOI.SS.UserModel;
 using Volo.Abp;
 using Volo.Abp.AspNetCore.Mvc;
-using Volo.Abp.Uow;
 
 namespace Zalvotia.Ics.OrganizationUnit.OrganizationUnit
 {

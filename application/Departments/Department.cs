@@ -1,0 +1,8 @@
+using Volo.Abp.Domain.Entities;
+
+namespace Zalvotia.Ics.OrganizationUnit.Departments;
+
+public class Department : Entity<Guid>
+{
+    public string Name { get; set; }
+}

@@ -1,0 +1,8 @@
+using Volo.Abp.Domain.Entities;
+
+namespace Zalvotia.Ics.OrganizationUnit.Employees;
+
+public class EmployeeType : Entity<Guid>
+{
+    public string Name { get; set; }
+}

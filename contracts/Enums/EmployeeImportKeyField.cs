@@ -1,0 +1,8 @@
+namespace Zalvotia.Ics.OrganizationUnit.Enums;
+
+public enum EmployeeImportKeyField
+{
+    Code,
+    Phone,
+    IdCard
+}
