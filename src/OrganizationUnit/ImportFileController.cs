@@ -57,8 +57,8 @@ namespace Zalvotia.Ics.OrganizationUnit.OrganizationUnit
                         break;
                 }
 
-                string zipRoot = Directory.GetCurrentDirectory() + "\\temp\\OrganizationUnit\\zip\\";
-                string srcFileName = zipRoot + $"{fid}\\";
+                string zipRoot = Directory.GetCurrentDirectory() + "/temp/OrganizationUnit/zip/";
+                string srcFileName = zipRoot + $"{fid}/";
                 if (!IsInsideDirectory(srcFileName, zipRoot))
                     throw new UserFriendlyException("文件标识无效");
                 if (!Directory.Exists(srcFileName)) //必须判断要存放的文件夹是否存在
@@ -93,7 +93,7 @@ namespace Zalvotia.Ics.OrganizationUnit.OrganizationUnit
                     }
 
 
-                    string target = srcFileName + @"upload\";
+                    string target = srcFileName + @"upload/";
                     System.IO.Compression.ZipFile.ExtractToDirectory(zipTarget, target, Encoding.Default, true);
 
                     //做后续处理
@@ -166,7 +166,7 @@ namespace Zalvotia.Ics.OrganizationUnit.OrganizationUnit
                 var createDtos = new List<CreateUpdateEmployeeDto>();
 
                 //读取行数据，规定值写入数据库
-                for (int i = sr; i < r; i++)
+                for (int i = sr; i <= r; i++)
                 {
                     IRow row = sheet.GetRow(i);
                     if (row != null)
