@@ -157,11 +157,13 @@ public class OrganizationUnitTests : IClassFixture<WebApplicationFactory<Program
         }
         var bytes = zip.ToArray();
         var fid = Guid.NewGuid().ToString();
+        var old = await PostAsync<EmployeeDto>("/employees/employee", new { name = "Old", code = "X", phone = "1003" });
 
         (await UploadAsync(fid, 0, bytes[..100])).EnsureSuccessStatusCode();
         (await UploadAsync(fid, 1, bytes[100..])).EnsureSuccessStatusCode();
         var all = (await GetAsync<ListResultDto<EmployeeDto>>("/employees/employee/all")).Items;
         Assert.Equal(new[] { "Ann", "Bob", "Cy" }, all.Select(e => e.Name).Order());
+        Assert.Equal(old.Id, Assert.Single(all, e => e.Phone == "1003").Id);
         var withPhoto = Assert.Single(all, e => e.HeadImageUrl != null);
         Assert.Equal("1002", withPhoto.Phone);
         Assert.StartsWith("/upload/images/", withPhoto.HeadImageUrl);
@@ -178,6 +180,7 @@ public class OrganizationUnitTests : IClassFixture<WebApplicationFactory<Program
             { new StringContent(fid), "fid" },
             { new StringContent(chunk.ToString()), "chunk" },
             { new StringContent("2"), "chunks" },
+            { new StringContent("Phone"), "ft" },
             { new ByteArrayContent(bytes), "file", "upload.zip" }
         });
 

@@ -49,7 +49,7 @@ namespace Zalvotia.Ics.OrganizationUnit.OrganizationUnit
                 var fieldEnum = EmployeeImportKeyField.Code;
                 switch (imgCode)
                 {
-                    case "Phome":
+                    case "Phone":
                         fieldEnum = EmployeeImportKeyField.Phone;
                         break;
                     case "IdCard":
