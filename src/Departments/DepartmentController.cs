@@ -30,32 +30,31 @@ public class DepartmentController : OrganizationUnitController, IDepartmentAppSe
     [HttpPost]
     [Route("")]
     public virtual Task<DepartmentDto> CreateAsync(CreateUpdateDepartmentDto input)
-        => ((ICreateAppService<DepartmentDto, CreateUpdateDepartmentDto>)_service).CreateAsync(input);
+        => _service.CreateAsync(input);
 
     [HttpPut]
     [Route("{id}")]
     public virtual Task<DepartmentDto> UpdateAsync(System.Guid id, CreateUpdateDepartmentDto input)
-        => ((IUpdateAppService<DepartmentDto, System.Guid, CreateUpdateDepartmentDto>)_service).UpdateAsync(id, input);
+        => _service.UpdateAsync(id, input);
 
     [HttpDelete]
     [Route("{id}")]
     public virtual Task DeleteAsync(System.Guid id)
-        => ((IDeleteAppService<System.Guid>)_service).DeleteAsync(id);
+        => _service.DeleteAsync(id);
 
     [HttpGet]
     [Route("{id}")]
     public virtual Task<DepartmentDto> GetAsync(System.Guid id)
-        => ((IReadOnlyAppService<DepartmentDto, DepartmentDto, System.Guid, PagedAndSortedResultRequestDto>)_service).GetAsync(id);
+        => _service.GetAsync(id);
 
     [HttpGet]
     [Route("")]
     public virtual Task<PagedResultDto<DepartmentDto>> GetListAsync(PagedAndSortedResultRequestDto input)
-        => ((IReadOnlyAppService<DepartmentDto, DepartmentDto, System.Guid, PagedAndSortedResultRequestDto>)_service).GetListAsync(input);
+        => _service.GetListAsync(input);
 }
 
 /// <summary>
-/// Update takes its own DTO, separate from create, so the two shapes may diverge; keep the
-/// UpdateAsync cast's type arguments matching it.
+/// Update takes its own DTO, separate from create, so the two shapes may diverge.
 /// </summary>
 [RemoteService(Name = "OrganizationUnit")]
 [Route("/api/ics/organization-unit/departments/team")]
@@ -67,31 +66,27 @@ public class DepartmentTeamController : OrganizationUnitController, IDepartmentT
     [HttpPost]
     [Route("")]
     public virtual Task<DepartmentTeamDto> CreateAsync(CreateDepartmentTeamDto input)
-        => ((ICreateAppService<DepartmentTeamDto, CreateDepartmentTeamDto>)_service).CreateAsync(input);
+        => _service.CreateAsync(input);
 
     [HttpPut]
     [Route("{id}")]
     public virtual Task<DepartmentTeamDto> UpdateAsync(System.Guid id, UpdateDepartmentTeamDto input)
-        => ((IUpdateAppService<DepartmentTeamDto, System.Guid, UpdateDepartmentTeamDto>)_service).UpdateAsync(id, input);
+        => _service.UpdateAsync(id, input);
 
     [HttpDelete]
     [Route("{id}")]
     public virtual Task DeleteAsync(System.Guid id)
-        => ((IDeleteAppService<System.Guid>)_service).DeleteAsync(id);
+        => _service.DeleteAsync(id);
 
     [HttpGet]
     [Route("{id}")]
     public virtual Task<DepartmentTeamDto> GetAsync(System.Guid id)
-        => ((IReadOnlyAppService<DepartmentTeamDto, DepartmentTeamDto, System.Guid, DepartmentTeamGetListInput>)_service).GetAsync(id);
+        => _service.GetAsync(id);
 
-    /// <summary>
-    /// The filter input type appears in both the GetAsync and GetListAsync casts; changing it in
-    /// one but not the other breaks the cast.
-    /// </summary>
     [HttpGet]
     [Route("")]
     public virtual Task<PagedResultDto<DepartmentTeamDto>> GetListAsync(DepartmentTeamGetListInput input)
-        => ((IReadOnlyAppService<DepartmentTeamDto, DepartmentTeamDto, System.Guid, DepartmentTeamGetListInput>)_service).GetListAsync(input);
+        => _service.GetListAsync(input);
 
     /// <summary>
     /// Unlike the others this action is not virtual, so a subclass cannot override it; it returns

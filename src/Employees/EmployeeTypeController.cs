@@ -28,25 +28,20 @@ public class EmployeeTypeController : OrganizationUnitController, IEmployeeTypeA
     public virtual Task<System.Collections.Generic.List<EmployeeTypeDto>> GetAllListAsync()
         => _service.GetAllListAsync();
 
-    /// <summary>
-    /// The casts pick the base CRUD interface the service implements, so the call reaches that
-    /// generic member by its exact signature; a cast fails at run time if the service stops
-    /// implementing it.
-    /// </summary>
     [HttpPost]
     [Route("")]
     public virtual Task<EmployeeTypeDto> CreateAsync(CreateUpdateEmployeeTypeDto input)
-        => ((ICreateAppService<EmployeeTypeDto, CreateUpdateEmployeeTypeDto>)_service).CreateAsync(input);
+        => _service.CreateAsync(input);
 
     [HttpPut]
     [Route("{id}")]
     public virtual Task<EmployeeTypeDto> UpdateAsync(System.Guid id, CreateUpdateEmployeeTypeDto input)
-        => ((IUpdateAppService<EmployeeTypeDto, System.Guid, CreateUpdateEmployeeTypeDto>)_service).UpdateAsync(id, input);
+        => _service.UpdateAsync(id, input);
 
     [HttpDelete]
     [Route("{id}")]
     public virtual Task DeleteAsync(System.Guid id)
-        => ((IDeleteAppService<System.Guid>)_service).DeleteAsync(id);
+        => _service.DeleteAsync(id);
 
     /// <summary>
     /// GET "{id}" and GET "list" share a verb, so "list" resolves only while ASP.NET Core ranks the
@@ -55,7 +50,7 @@ public class EmployeeTypeController : OrganizationUnitController, IEmployeeTypeA
     [HttpGet]
     [Route("{id}")]
     public virtual Task<EmployeeTypeDto> GetAsync(System.Guid id)
-        => ((IReadOnlyAppService<EmployeeTypeDto, EmployeeTypeDto, System.Guid, PagedAndSortedResultRequestDto>)_service).GetAsync(id);
+        => _service.GetAsync(id);
 
     /// <summary>
     /// Paging and sorting come from the query string; ABP validates the page size against its own
@@ -64,5 +59,5 @@ public class EmployeeTypeController : OrganizationUnitController, IEmployeeTypeA
     [HttpGet]
     [Route("")]
     public virtual Task<PagedResultDto<EmployeeTypeDto>> GetListAsync(PagedAndSortedResultRequestDto input)
-        => ((IReadOnlyAppService<EmployeeTypeDto, EmployeeTypeDto, System.Guid, PagedAndSortedResultRequestDto>)_service).GetListAsync(input);
+        => _service.GetListAsync(input);
 }
