@@ -40,14 +40,13 @@ namespace Zalvotia.Ics.OrganizationUnit.OrganizationUnit
 
             if (Request.Form.Files.Count > 0)
             {
-                var id = Request.Form["id"];
                 var fid = Request.Form["fid"];//文件唯一id
                 var chunks = (Request.Form["chunks"].IsNullOrEmpty() ? 1 : Convert.ToInt32(Request.Form["chunks"]));//分割块数
                 var chunk = (Request.Form["chunk"].IsNullOrEmpty() ? 0 : Convert.ToInt32(Request.Form["chunk"]));//当前块
-                var imgCode = Request.Form["ft"];
+                var fieldType = Request.Form["ft"];
 
                 var fieldEnum = EmployeeImportKeyField.Code;
-                switch (imgCode)
+                switch (fieldType)
                 {
                     case "Phone":
                         fieldEnum = EmployeeImportKeyField.Phone;
@@ -83,9 +82,9 @@ namespace Zalvotia.Ics.OrganizationUnit.OrganizationUnit
                         {
                             for (var i = 0; i < chunks; i++)
                             {
-                                using (FileStream tempFine = new FileStream($"{srcFileName}chunk_{i}.temp", FileMode.Open))
+                                using (FileStream tempFile = new FileStream($"{srcFileName}chunk_{i}.temp", FileMode.Open))
                                 {
-                                    var buffers = await tempFine.GetAllBytesAsync();
+                                    var buffers = await tempFile.GetAllBytesAsync();
                                     AddWriter.Write(buffers);
                                 }
                             }
@@ -99,12 +98,12 @@ namespace Zalvotia.Ics.OrganizationUnit.OrganizationUnit
                     //做后续处理
                     if (Directory.Exists(target))
                     {
-                        var file2 = Directory.GetFiles(target, "*.xls");
-                        if (file2 == null || file2.Length == 0)
-                            file2 = Directory.GetFiles(target, "*.xlsx");
-                        if (file2 != null && file2.Length > 0)
+                        var excelFiles = Directory.GetFiles(target, "*.xls");
+                        if (excelFiles == null || excelFiles.Length == 0)
+                            excelFiles = Directory.GetFiles(target, "*.xlsx");
+                        if (excelFiles != null && excelFiles.Length > 0)
                         {
-                            await EmployeePostAsync(target, file2[0], fieldEnum);
+                            await EmployeePostAsync(target, excelFiles[0], fieldEnum);
                         }
                         else
                             throw new UserFriendlyException("无excel文件");
