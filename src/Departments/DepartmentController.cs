@@ -24,7 +24,7 @@ public class DepartmentController : OrganizationUnitController, IDepartmentAppSe
 
     [HttpGet]
     [Route("list")]
-    public virtual Task<System.Collections.Generic.List<DepartmentDto>> GetAllListAsync()
+    public virtual Task<List<DepartmentDto>> GetAllListAsync()
         => _service.GetAllListAsync();
 
     [HttpPost]

@@ -25,7 +25,7 @@ public class EmployeeTypeController : OrganizationUnitController, IEmployeeTypeA
 
     [HttpGet]
     [Route("list")]
-    public virtual Task<System.Collections.Generic.List<EmployeeTypeDto>> GetAllListAsync()
+    public virtual Task<List<EmployeeTypeDto>> GetAllListAsync()
         => _service.GetAllListAsync();
 
     [HttpPost]
